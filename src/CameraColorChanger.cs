@@ -18,6 +18,8 @@ public class CameraColorChanger : MonoBehaviour
 		camera_ = gameObject.GetComponentInChildren<Camera> ();
 		if (camera_ == null)
 			camera_ = Camera.main;
+		if(onDemoStart)
+			DemoEvents.onDemoStart += DemoStart;
 	}
 
 	void Start ()
@@ -63,5 +65,10 @@ public class CameraColorChanger : MonoBehaviour
 			}
 			currentDuration += Time.deltaTime;
 		}
+	}
+
+	void OnDestroy() {
+		if(onDemoStart)
+			DemoEvents.onDemoStart -= DemoStart;
 	}
 }

@@ -50,9 +50,8 @@ public class ColorFlasherSpriteRenderer : MonoBehaviour
             Flash(gameObject.GetComponentsInChildren<SpriteRenderer>(), colors, completeDuration, intencity);
         }
 
-        // The audio source is only fetched when a start time stamp is used, so endOnTimeStamp
-        // alone relies on it being set there too.
-        if (startOnTimeStamp)
+        // Both the start and the end time stamp read the audio source.
+        if (startOnTimeStamp || endOnTimeStamp)
         {
             asrc = DemoController.Instance().MAIN_AUDIOSOURCE;
         }
@@ -86,9 +85,9 @@ public class ColorFlasherSpriteRenderer : MonoBehaviour
 
         if (startEffect)
         {
-            // Only a negative completeDuration ends the effect here, resetting sprites to
-            // colors[0] on the first frame it runs.
-            if (completeDuration < 0 && currentDuration > completeDuration)
+            // A completeDuration of zero or less flashes until the end time stamp or destruction;
+            // when it ends the sprites are reset to colors[0].
+            if (completeDuration > 0 && currentDuration > completeDuration)
             {
                 for (int i =0; i < spriteRenderers.Length; i++)
                 {
@@ -137,7 +136,7 @@ public class ColorFlasherSpriteRenderer : MonoBehaviour
         }
     }
 
-    void OnDestoy()
+    void OnDestroy()
     {
         if (onDemoStart)
         {

@@ -18,18 +18,17 @@ public class FADE_TO_BLACK_AND_END : MonoBehaviour
 	void
 	Start()
 	{
-		// The instanced material is only created when no material is assigned; otherwise
-		// _material_INSTANCED stays null.
+		// The renderer's material is taken only when none is assigned; the copy is made either way.
 		if( effectMaterial == null )
 		{
 			effectMaterial = gameObject.GetComponentInChildren<Renderer>().material;
-			_material_INSTANCED = Instantiate( effectMaterial );
-			
-			foreach( Renderer meshRenderer in gameObject.GetComponentsInChildren<Renderer>() )
-			{
-				meshRenderer.material = _material_INSTANCED;
-				meshRenderer.enabled = true;
-			}
+		}
+		_material_INSTANCED = Instantiate( effectMaterial );
+
+		foreach( Renderer meshRenderer in gameObject.GetComponentsInChildren<Renderer>() )
+		{
+			meshRenderer.material = _material_INSTANCED;
+			meshRenderer.enabled = true;
 		}
 	}
 

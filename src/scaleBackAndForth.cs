@@ -104,7 +104,7 @@ public class ScaleBackAndForth : MonoBehaviour {
 
 	}
 
-	void OnDestoy(){
+	void OnDestroy(){
 		if (onDemoStart) {
 			DemoEvents.onDemoStart -= DemoStart;
 		}

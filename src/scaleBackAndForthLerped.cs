@@ -65,7 +65,7 @@ public class ScaleBackAndForthLerped : MonoBehaviour {
 		}
 
 		if (startEffect) {
-				if (completeDuration < 0 && currentDuration > completeDuration) {
+			if (completeDuration > 0 && currentDuration > completeDuration) {
 				transform.localScale = scales[0];
 				Destroy (this);
 				return;
@@ -99,7 +99,7 @@ public class ScaleBackAndForthLerped : MonoBehaviour {
 
 	}
 
-	void OnDestoy(){
+	void OnDestroy(){
 		if (onDemoStart) {
 			DemoEvents.onDemoStart -= DemoStart;
 		}
