@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> world = new List<GameObject>();
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> loads = new List<(string, LoadSceneMode, AsyncOperation)>();
+		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op, int frame)> loads = new List<(string, LoadSceneMode, AsyncOperation, int)>();
 		static readonly List<(Object obj, float time)> doomed = new List<(Object, float)>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
@@ -92,7 +92,6 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = Time.smoothDeltaTime = Step;
 			Time.time += Step;
-			LoadScenes();
 			foreach (AudioSource a in world.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<AudioSource>()).ToArray())
 			{
 				if (a.isPlaying)
@@ -107,6 +106,7 @@ namespace UnityEngine
 				}
 			}
 			Message("Update");
+			LoadScenes();
 			ResumeCoroutines();
 			Message("LateUpdate");
 			foreach (var d in doomed.ToArray())
@@ -385,15 +385,15 @@ namespace UnityEngine
 				return null;
 			}
 			AsyncOperation op = new AsyncOperation();
-			loads.Add((name, mode, op));
+			loads.Add((name, mode, op, frameCount));
 			return op;
 		}
 
-		// Queued loads run at the start of the next frame; the objects that a scene's builder makes
-		// belong to that scene.
+		// A queued load runs on a following frame, after Update and before the coroutines resume;
+		// the objects that a scene's builder makes belong to that scene.
 		static void LoadScenes()
 		{
-			foreach (var load in loads.ToArray())
+			foreach (var load in loads.Where(l => l.frame < frameCount).ToArray())
 			{
 				loads.Remove(load);
 				if (load.mode == LoadSceneMode.Single)

@@ -11,7 +11,7 @@ using Xunit;
 /// </summary>
 public abstract class DemoTest
 {
-	protected readonly AudioSource music;
+	protected static AudioSource music => DemoController.Instance().MAIN_AUDIOSOURCE;
 
 	protected DemoTest(float startAt = 0)
 	{
@@ -26,7 +26,7 @@ public abstract class DemoTest
 			sc.startAtTimeStamp = startAt;
 			dc.AddComponent<DemoController>();
 		});
-		music = DemoController.Instance().MAIN_AUDIOSOURCE;
+		DemoController.Instance();
 	}
 
 	protected static GameObject Child(GameObject parent, string name = "child")
@@ -50,7 +50,7 @@ public abstract class DemoTest
 	/// <summary>Runs frames until the soundtrack reaches time.</summary>
 	protected void At(float time)
 	{
-		for (int n = 0; music.time < time - 1e-4f && n < 100000 && !Player.HasQuit; n++)
+		for (int n = 0; music.time < time - 1e-4f && n < 20000 && !Player.HasQuit; n++)
 			Player.Frame();
 	}
 
