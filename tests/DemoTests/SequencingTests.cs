@@ -21,7 +21,7 @@ public class SequencingTests : DemoTest
 		}
 		Assert.True(Player.HasQuit);
 		Assert.Contains("[00:02:02] scene Runner", output.ToString());
-		Assert.Contains("[00:09:00] scene Tunnel", output.ToString());
+		Assert.Contains("[00:10:00] scene Tunnel background (0.39, 0.39, 0.39) ship at (0.00, 0.00, 10.00)", output.ToString());
 		Assert.Contains("quit at soundtrack time 16.0", output.ToString());
 	}
 
