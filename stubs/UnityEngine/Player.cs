@@ -72,6 +72,15 @@ namespace UnityEngine
 		/// <summary>Registers a scene by name, as the build's scene list does; loading runs build.</summary>
 		public static void AddScene(string name, Action build) => scenes[name] = build;
 
+		/// <summary>Sets a script's serialized field by name, as the inspector does; others are refused.</summary>
+		public static void SetSerializedField(Component component, string field, object value)
+		{
+			FieldInfo f = SerializedFields(component.GetType()).FirstOrDefault(x => x.Name == field);
+			if (f == null)
+				throw new ArgumentException(field + " is not a serialized field of " + component.GetType().Name, nameof(field));
+			f.SetValue(component, value);
+		}
+
 		public static void Press(KeyCode key)
 		{
 			if (!keys.ContainsKey(key))

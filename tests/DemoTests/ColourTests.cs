@@ -3,8 +3,6 @@ using Xunit;
 
 public class ColourTests : DemoTest
 {
-	static Material Mat(Color c, string name = "mat") => new Material(Shader.Find("Standard")) { name = name, color = c };
-
 	[Fact]
 	public void ColorFlasherSpriteRendererEndsAfterItsDurationOrAtItsEndStampAlone()
 	{

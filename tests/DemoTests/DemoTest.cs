@@ -47,6 +47,15 @@ public abstract class DemoTest
 		return root;
 	}
 
+	protected static Material Mat(Color c, string name = "mat") => new Material(Shader.Find("Standard")) { name = name, color = c };
+
+	protected static void Key(KeyCode key)
+	{
+		Player.Press(key);
+		Player.Frame();
+		Player.Release(key);
+	}
+
 	/// <summary>Runs frames until the soundtrack reaches time.</summary>
 	protected void At(float time)
 	{
