@@ -53,8 +53,6 @@ namespace UnityEngine
 		[NonSerialized] internal string sceneName;
 		[NonSerialized] bool active = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
