@@ -58,11 +58,16 @@ public static class Program
 
 		SceneManager.LoadScene("Start");
 		float nextLine = 0;
+		GameObject controllerObject = null;
+		AudioSource soundtrack = null;
 		while (!Player.HasQuit)
 		{
 			Player.Frame();
-			GameObject controllerObject = GameObject.Find("DEMO_CONTROLLER(Clone)");
-			AudioSource soundtrack = controllerObject?.GetComponentInChildren<AudioSource>();
+			if (soundtrack == null)
+			{
+				controllerObject = GameObject.Find("DEMO_CONTROLLER(Clone)");
+				soundtrack = controllerObject?.GetComponentInChildren<AudioSource>();
+			}
 			if (soundtrack != null && soundtrack.isPlaying && soundtrack.time >= nextLine)
 			{
 				nextLine += 1;

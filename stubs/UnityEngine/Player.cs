@@ -320,11 +320,9 @@ namespace UnityEngine
 				return;
 			if (delay <= 0)
 			{
-				foreach (MonoBehaviour b in obj is GameObject g ? TreeOf(g).SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>() : new[] { obj as MonoBehaviour })
-				{
-					if (!(b is null))
-						b.dying = true;
-				}
+				IEnumerable<Object> parts = obj is GameObject g ? TreeOf(g).SelectMany(t => t.gameObject.components) : new[] { obj };
+				foreach (MonoBehaviour b in parts.OfType<MonoBehaviour>())
+					b.dying = true;
 			}
 			doomed.Add((obj, Time.time + delay));
 		}
