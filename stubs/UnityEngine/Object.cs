@@ -186,7 +186,9 @@ namespace UnityEngine
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		Quaternion rotationInParent = Quaternion.identity;
+		// Kept unit length, as the engine keeps it, so that float error doesn't build up.
+		public Quaternion localRotation { get => rotationInParent; set => rotationInParent = Quaternion.Normalize(value); }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		// Setting the parent keeps the world position, rotation and scale.
