@@ -40,6 +40,7 @@ public class FadeAlphaOnMaterials : MonoBehaviour
         // Lerp the alpha value of each material if the lerping process is ongoing
         if (isLerping)
         {
+            currentTime += Time.deltaTime;
             // Clamping keeps alpha at exactly 0 on the last frame even if currentTime overshoots
             // lerpTime.
             float t = Mathf.Clamp01(currentTime / lerpTime);
@@ -50,7 +51,6 @@ public class FadeAlphaOnMaterials : MonoBehaviour
                 color.a = alpha;
                 material.color = color;
             }
-            currentTime += Time.deltaTime;
             if (currentTime >= lerpTime)
             {
                 isLerping = false; // Stop the lerping process after the duration is completed

@@ -24,6 +24,9 @@ public class OrtoSizeByList : MonoBehaviour
     void
     Awake()
     {
+        if( targetCamera == null )
+            targetCamera = Camera.main;
+
         // Sets the first size in Awake so the camera is correct before the first frame; both
         // arrays need at least two entries.
         targetCamera.orthographicSize = ortoSizeList[0];
@@ -45,9 +48,6 @@ public class OrtoSizeByList : MonoBehaviour
 
         if( asrc == null )
             asrc = DemoController.Instance().MAIN_AUDIOSOURCE;
-
-        if( targetCamera == null )
-            targetCamera = Camera.main;
     }
 
     void

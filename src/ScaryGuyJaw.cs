@@ -13,12 +13,13 @@ public class ScaryGuyJaw : MonoBehaviour {
 	public float durationUntilOpen = 0.5f;
 	public float durationUntilClosed = 0.5f;
 	/// <summary>
-	/// Starting at 1 means the first frame shows the jaw fully closed.
+	/// Starting at durationUntilClosed (set in Awake) means the first frame shows the jaw fully closed.
 	/// </summary>
 	float currentDuration = 1f;
 
 	// Use this for initialization
 	void Awake () {
+		currentDuration = durationUntilClosed;
 		localJawPosition = transform.localPosition;
 
 		// The authored local position is taken as the closed pose.

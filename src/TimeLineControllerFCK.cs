@@ -177,13 +177,11 @@ public class TimeLineControllerFCK : MonoBehaviour
         RotateBackAndForth rb = this.fck.AddComponent<RotateBackAndForth>();
         rb.completeDuration = 0.5f;
         rb.intencity = 0.5f;
-        // startAt is overwritten below by the copy whose x is 180, so the move runs from x = 180
-        // back to the current rotation.
+        // The first pass runs from endAt, the copy whose x is 180, back to the current rotation.
         rb.startAt = this.fck.transform.localRotation.eulerAngles;
         Vector3 euler = this.fck.transform.localRotation.eulerAngles;
         euler.x = 180;
-        rb.endAt = this.fck.transform.localRotation.eulerAngles;
-        rb.startAt = euler;
+        rb.endAt = euler;
     }
 
     public void FadeToBlackAndEndDemo()

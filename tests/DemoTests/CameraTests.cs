@@ -88,8 +88,8 @@ public class CameraTests : DemoTest
 	{
 		GameObject root = Root();
 		Camera cam = root.AddComponent<Camera>();
+		// targetCamera left empty: the main camera is used.
 		OrtoSizeByList o = root.AddComponent<OrtoSizeByList>();
-		o.targetCamera = cam;
 		o.ortoSizeList = new[] { 5f, 3f, 8f };
 		o.timeStamps = new[] { 0f, 10f, 20f };
 		root.SetActive(true);

@@ -190,16 +190,16 @@ public class ColourTests : DemoTest
 	{
 		GameObject g = new GameObject("food");
 		FadeAlphaOnMaterials f = g.AddComponent<FadeAlphaOnMaterials>();
-		f.lerpTime = 1;
+		f.lerpTime = 1.61f;
 		Renderer crust = Child(g, "crust").AddComponent<MeshRenderer>();
 		Renderer pie = Child(g, "pie").AddComponent<MeshRenderer>();
 		Player.Frame();
 		f.FadeMaterials();
 		Player.Run(0.5f);
-		Near(0.5f, crust.material.color.a, 0.03f);
+		Near(0.69f, crust.material.color.a, 0.03f);
 		Assert.Equal(1, pie.material.color.a);
-		Player.Run(0.6f);
-		Near(0, crust.material.color.a);
+		Player.Run(1.2f);
+		Assert.Equal(0, crust.material.color.a);
 	}
 
 	[Fact]

@@ -162,14 +162,18 @@ public class CharacterTests : DemoTest
 		CameraFlash flash = cam.AddComponent<CameraFlash>();
 		CameraShaker shaker = cam.AddComponent<CameraShaker>();
 		GameObject guy = new GameObject("guy");
+		guy.SetActive(false);
 		Animator anim = Child(guy).AddComponent<Animator>();
 		ScaryGuyJaw jaw = Child(guy, "jaw").AddComponent<ScaryGuyJaw>();
+		jaw.durationUntilClosed = 1.6f;
 		GameObject eye = Child(guy, "eye");
 		eye.AddComponent<MeshRenderer>();
 		EyeFlash eyeFlash = eye.AddComponent<EyeFlash>();
 		ScaryGuyController sgc = guy.AddComponent<ScaryGuyController>();
 		sgc.vomitorium = Child(guy).AddComponent<ParticleSystem>();
+		guy.SetActive(true);
 		Player.Frame();
+		Assert.Equal(Vector3.zero, jaw.transform.localPosition);
 		Key(KeyCode.Alpha3);
 		Assert.True(anim.GetBool("ani3"));
 		Assert.False(anim.GetBool("ani1"));
@@ -177,7 +181,7 @@ public class CharacterTests : DemoTest
 		Player.Run(0.6f);
 		Assert.Equal(jaw.jawOpen, jaw.transform.localPosition);
 		Key(KeyCode.S);
-		Player.Run(0.6f);
+		Player.Run(1.7f);
 		Assert.Equal(Vector3.zero, jaw.transform.localPosition);
 		Key(KeyCode.D);
 		Assert.True(sgc.vomitorium.isPlaying);

@@ -116,9 +116,9 @@ public class TimelineTests : DemoTest
 		Assert.True(bones.isPlaying);
 
 		tl.RotateFCKToX0();
-		RotateBackAndForth rb = tl.fck.GetComponent<RotateBackAndForth>();
-		Assert.Equal(180, rb.startAt.x);
-		Near(new Vector3(0, 90, 0), rb.endAt);
+		Player.Frame();
+		// The letters swing from x = 180 back to their rotation.
+		Near(Quaternion.Euler(180, 90, 0) * Vector3.forward, tl.fck.transform.forward);
 		tl.ShowFCKFONTTEXT();
 		Assert.True(font.transform.GetChild(0).gameObject.activeSelf);
 
