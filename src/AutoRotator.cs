@@ -31,9 +31,6 @@ public class AutoRotator : MonoBehaviour
 
 	void Start ()
 	{
-		if (onDemoStart)
-			startRotating = false;
-
 		asrc = DemoController.Instance().MAIN_AUDIOSOURCE;
 
 		SceneStartTime sst = transform.root.gameObject.GetComponent<SceneStartTime>();

@@ -50,11 +50,11 @@ public class RotateAnglesFromTo : MonoBehaviour {
 				// then.
 				if (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) > 0) {
 					// Each of these three lines overwrites the previous one. Only the z rotation
-					// about transform.forward is kept. Progress runs 0 to 1, e.g. 5 seconds into a
+					// about the object's own forward is kept. Progress runs 0 to 1, e.g. 5 seconds into a
 					// span of 10 gives half of endAt.z.
 					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.x, transform.right);
 					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.y, transform.up);
-					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.z, transform.forward);
+					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.z, Vector3.forward);
 				}
 				// Stops updating once the span has elapsed, leaving the last rotation in place.
 				if (asrc.time - startTimeStamp >= endTimeStamp - startTimeStamp) {

@@ -71,12 +71,21 @@ public class RotationTests : DemoTest
 		a.onDemoStart = true;
 		a.stopAtTimeStamp = true;
 		a.endTimeStamp = 2;
+		Player.Frame(); // DemoController's Start raises the first demo start.
 		root.SetActive(true);
 		Player.Run(0.5f);
 		Near(0, Y(root.transform));
-		DemoEvents.DemoStart();
+		// A Runner raises the demo start in the same frame, before a later rotator's Start.
+		GameObject runner = Child(new GameObject("Scene2"), "runner");
+		runner.AddComponent<Animator>();
+		runner.AddComponent<Runner>();
+		AutoRotator late = runner.AddComponent<AutoRotator>();
+		late.direction = Vector3.up;
+		late.speed = 90;
+		late.onDemoStart = true;
 		Player.Run(0.5f);
 		Near(45, Y(root.transform), 0.5f);
+		Near(45, Y(runner.transform), 0.5f);
 		At(12.1f);
 		float stopped = Y(root.transform);
 		Player.Run(0.5f);
@@ -105,14 +114,15 @@ public class RotationTests : DemoTest
 		g.SetActive(false);
 		RotateAnglesFromTo r = g.AddComponent<RotateAnglesFromTo>();
 		r.useCameraAudioSource = true;
+		r.startAt = new Vector3(30, 0, 0);
 		r.endAt = new Vector3(0, 0, 90);
 		r.startTimeStamp = 2;
 		r.endTimeStamp = 4;
 		g.SetActive(true);
 		At(3);
-		Near(45, g.transform.localRotation.eulerAngles.z, 0.5f);
+		Near(new Vector3(30, 0, 45), g.transform.localRotation.eulerAngles, 0.5f);
 		At(4.1f);
-		Near(90, g.transform.localRotation.eulerAngles.z, 0.01f);
+		Near(new Vector3(30, 0, 90), g.transform.localRotation.eulerAngles, 0.01f);
 	}
 
 	[Fact]
