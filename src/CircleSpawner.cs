@@ -130,7 +130,7 @@ public class CircleSpawner : MonoBehaviour
 			else if (direction == Vector3.forward || direction == Vector3.back)
 				pos = new Vector3(x, y ,startP.z);
 			else if (direction == Vector3.left || direction == Vector3.right)
-				pos = new Vector3(startP.z, y ,x);
+				pos = new Vector3(startP.x, y ,x);
 			
 			GameObject g = (GameObject)Instantiate(symbols[i], pos, Quaternion.identity); 
 			if(lookAtCenter)

@@ -323,7 +323,7 @@ public class Flower : MonoBehaviour
 			thehead.localRotation = Quaternion.identity;
 			thehead.localScale = Vector3.one;
 
-			thehead.parent = null;
+			thehead.parent = transform.root;
 			
 			Vector3 newPosition = thehead.position;
 			Vector3 newScale = thehead.localScale;

@@ -8,6 +8,9 @@ public class GPTFractal : MonoBehaviour
     //Variables to import the mesh and modify it
     private Mesh mesh;
     private Vector3[] vertices;
+    // Each point's direction from the centre, kept so that a point that reaches the centre moves
+    // out again.
+    private Vector3[] directions;
 
     public float scale = 1.0f;
     public float power = 3.0f;
@@ -19,6 +22,7 @@ public class GPTFractal : MonoBehaviour
         GetComponent<MeshFilter>().mesh = mesh = new Mesh();
         mesh.name = "Fractal Sphere";
         vertices = new Vector3[600];
+        directions = new Vector3[600];
 
         int[] triangles = new int[1200];
 
@@ -32,6 +36,7 @@ public class GPTFractal : MonoBehaviour
         {
             //Get a random vector, and then a random magnitude, which is scaled by 1/sqrt(2) to be inside the sphere.
             Vector3 RandomToFour = Random.onUnitSphere;
+            directions[i] = RandomToFour;
             // Raising a uniform value to power pushes most points toward the centre; with power 3,
             // a 0.5 draw gives 0.125 before dividing by sqrt 2.
             RandomToFour *= Mathf.Pow(Random.value, power) / sqrt2;
@@ -80,7 +85,7 @@ public class GPTFractal : MonoBehaviour
         {
             // Radius swings between 0 and 2; feeding the current magnitude back in makes each
             // point's phase drift from frame to frame.
-            vertices[i] = vertices[i].normalized * (1 + Mathf.Sin(Time.time * scale + vertices[i].magnitude));
+            vertices[i] = directions[i] * (1 + Mathf.Sin(Time.time * scale + vertices[i].magnitude));
         }
         mesh.vertices = vertices;
     }

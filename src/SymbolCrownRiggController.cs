@@ -10,16 +10,12 @@ public class SymbolCrownRiggController : MonoBehaviour {
     public float endTimeStamp;
     public float timeStampToAddSecondAutoRotator=66;
     AudioSource asrc;
+    void Awake () {
+     SetupSymbols();
+    }
     // Use this for initialization
     void Start () {
-        // Both stamps become absolute soundtrack times when the root object has a SceneStartTime.
-        SceneStartTime sst = transform.root.gameObject.GetComponent<SceneStartTime>();
-		if (sst!=null){
-			startTimeStamp+=sst.sceneStartTime;
-			endTimeStamp+=sst.sceneStartTime;
-		}
      asrc=DemoController.Instance().MAIN_AUDIOSOURCE;
-     SetupSymbols();
     }
     void SetupSymbols(){
         //for each symbol  

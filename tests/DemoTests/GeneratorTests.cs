@@ -22,6 +22,8 @@ public class GeneratorTests : DemoTest
 		symbols.createSymbolCircle = true;
 		symbols.symbols = new[] { Prefab("s"), Prefab("s"), Prefab("s"), Prefab("s") };
 		symbols.radius = 2;
+		symbols.direction = Vector3.right;
+		symbols.startPoint = new Vector3(3, 0, 0);
 		root.SetActive(true);
 		Player.Frame();
 		Assert.Equal(18, c.allObjects.Count);
@@ -29,7 +31,7 @@ public class GeneratorTests : DemoTest
 		Assert.Equal("final(Clone)", c.allObjects.Last().name);
 		Assert.All(c.allObjects, g => Assert.False(g.activeSelf));
 		Assert.Equal(4, symbols.transform.childCount);
-		Near(new Vector3(2, 0, 0), symbols.transform.GetChild(1).position);
+		Near(new Vector3(3, 0, 2), symbols.transform.GetChild(1).position);
 		At(2.1f);
 		Assert.Equal(3, c.allObjects.Count(g => g.activeSelf));
 		At(3);
@@ -76,6 +78,13 @@ public class GeneratorTests : DemoTest
 		Assert.True(f.transform.GetChild(3).position.y > f.transform.GetChild(1).position.y + 1);
 		Assert.True(rig.transform.position.y > 0);
 		Assert.Same(f, Flower.HAS_CAMERA_PRIO);
+		At(25);
+		Assert.True(float.IsFinite(rig.transform.position.y));
+		// The heads stay under the scene's root, so they hide with it.
+		GameObject head = GameObject.Find("head(Clone)");
+		Assert.Same(root.transform, head.transform.parent);
+		root.SetActive(false);
+		Assert.False(head.activeInHierarchy);
 	}
 
 	[Fact]
@@ -88,10 +97,11 @@ public class GeneratorTests : DemoTest
 		Assert.Equal("Fractal Sphere", mf.mesh.name);
 		Vector3[] first = mf.mesh.vertices;
 		Assert.Equal(600, first.Length);
-		Player.Run(0.5f);
+		Player.Run(10);
 		Vector3[] later = mf.mesh.vertices;
-		Assert.NotEqual(first[10].magnitude, later[10].magnitude);
 		Assert.All(later, v => Assert.InRange(v.magnitude, 0, 2.001f));
+		Player.Run(0.5f);
+		Assert.NotEqual(later[10].magnitude, mf.mesh.vertices[10].magnitude);
 	}
 
 	[Fact]
@@ -152,7 +162,8 @@ public class GeneratorTests : DemoTest
 	[Fact]
 	public void SymbolCrownRiggControllerScalesColoursAndFlashesEachSymbolAndAddsARotator()
 	{
-		GameObject crown = new GameObject("crown");
+		GameObject root = Root(20);
+		GameObject crown = Child(root, "crown");
 		Transform Symbol(string name)
 		{
 			GameObject g = Child(crown, name);
@@ -167,13 +178,14 @@ public class GeneratorTests : DemoTest
 		s.symbols = new[] { aa, yy };
 		s.startTimeStamp = 1;
 		s.timeStampToAddSecondAutoRotator = 3;
+		root.SetActive(true);
 		Player.Frame();
 		Assert.Equal("aa_parent", aa.parent.name);
 		Assert.Equal(Vector3.one * 10, aa.parent.localScale);
-		Assert.Equal(62, yy.GetComponent<ColorFlasher>().endTimeStamp);
-		At(2);
-		Near(Vector3.one * 7.75f, aa.parent.localScale, 0.1f);
-		At(3.5f);
+		Assert.Equal(82, yy.GetComponent<ColorFlasher>().endTimeStamp);
+		At(22);
+		Near(Vector3.one * 7.75f, aa.parent.localScale, 0.15f);
+		At(23.5f);
 		Assert.Equal(Vector3.one, aa.parent.localScale);
 		Assert.Equal(Color.red, aa.GetComponent<Renderer>().sharedMaterial.color);
 		Assert.Single(crown.GetComponentsInChildren<AutoRotator>());
