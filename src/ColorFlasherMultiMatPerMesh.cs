@@ -40,10 +40,12 @@ public class ColorFlasherMultiMatPerMesh : MonoBehaviour
         _material_INSTANCED = Instantiate(effectMaterial);
         for (int i = 0; i < renderers.Length; i++)
         {
-            for (int j = 0; j < renderers[i].materials.Length; j++)
+            Material[] materials = renderers[i].sharedMaterials;
+            for (int j = 0; j < materials.Length; j++)
             {
-                renderers[i].materials[j] = _material_INSTANCED;
+                materials[j] = _material_INSTANCED;
             }
+            renderers[i].materials = materials;
         }
         startEffect = true;
     }
@@ -103,10 +105,12 @@ public class ColorFlasherMultiMatPerMesh : MonoBehaviour
                 {
                     for (int i = 0; i < renderers.Length; i++)
                     {
-                        for (int j = 0; j < renderers[i].materials.Length; j++)
+                        Material[] materials = renderers[i].sharedMaterials;
+                        for (int j = 0; j < materials.Length; j++)
                         {
-                            renderers[i].materials[j] = effectMaterial;
+                            materials[j] = effectMaterial;
                         }
+                        renderers[i].materials = materials;
                     }
                 }
 
@@ -135,8 +139,8 @@ public class ColorFlasherMultiMatPerMesh : MonoBehaviour
                                   Color.Lerp(colors[1], colors[0], phase));
                 dbgColor = newColor;
                 _material_INSTANCED.color = newColor;
-                // Renderer.materials returns per-renderer instances, so the colour is also set on
-                // each of those, not only on the shared copy.
+                // The colour is also set through each renderer's material slots, which hold the
+                // shared copy.
                 for (int i = 0; i < renderers.Length; i++)
                 {
                     for (int j = 0; j < renderers[i].materials.Length; j++)

@@ -130,8 +130,17 @@ namespace UnityEngine
 			}
 		}
 
-		// A new array at each read, so writing into it changes nothing.
-		public Material[] materials => Enumerable.Range(0, slots.Length).Select(Instance).ToArray();
+		// A new array at each read, so writing into it changes nothing; assigning an array sets the
+		// slots, as the material setter does.
+		public Material[] materials
+		{
+			get => Enumerable.Range(0, slots.Length).Select(Instance).ToArray();
+			set
+			{
+				sharedMaterials = value;
+				own = Enumerable.Repeat(true, slots.Length).ToArray();
+			}
+		}
 
 		Material Instance(int i)
 		{

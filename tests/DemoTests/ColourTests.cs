@@ -118,9 +118,11 @@ public class ColourTests : DemoTest
 		Assert.Equal(Color.green, r.materials[1].color);
 		At(3);
 		Assert.All(r.materials, m => Near(0.5f, m.color.r, 0.02f));
+		Assert.Same(r.sharedMaterials[0], r.sharedMaterials[1]);
+		Material effect = f.effectMaterial;
 		At(4.2f);
 		Assert.Null(r.GetComponent<ColorFlasherMultiMatPerMesh>());
-		Assert.All(r.materials, m => Near(0, m.color.r, 0.02f));
+		Assert.All(r.sharedMaterials, m => Assert.Same(effect, m));
 	}
 
 	[Fact]
