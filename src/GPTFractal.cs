@@ -67,8 +67,8 @@ public class GPTFractal : MonoBehaviour
         triangles[1198] = 0;
         triangles[1199] = 2;
 
-        triangles[1197] = 640;
-        triangles[1196] = 640;
+        triangles[1197] = 599;
+        triangles[1196] = 599;
         triangles[1195] = 2;
         triangles[1194] = 3;
 

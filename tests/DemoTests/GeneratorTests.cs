@@ -97,6 +97,7 @@ public class GeneratorTests : DemoTest
 		Assert.Equal("Fractal Sphere", mf.mesh.name);
 		Vector3[] first = mf.mesh.vertices;
 		Assert.Equal(600, first.Length);
+		Assert.Equal(1200, mf.mesh.triangles.Length);
 		Player.Run(10);
 		Vector3[] later = mf.mesh.vertices;
 		Assert.All(later, v => Assert.InRange(v.magnitude, 0, 2.001f));
