@@ -49,12 +49,12 @@ public class RotateAnglesFromTo : MonoBehaviour {
 				// The clamp is above 0 only after startTimeStamp, so nothing is written before
 				// then.
 				if (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) > 0) {
-					// Each of these three lines overwrites the previous one. Only the z rotation
-					// about the object's own forward is kept. Progress runs 0 to 1, e.g. 5 seconds into a
-					// span of 10 gives half of endAt.z.
-					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.x, transform.right);
-					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.y, transform.up);
-					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.z, Vector3.forward);
+					// From startAt the three lines turn about the object's own x, y and z axes in
+					// turn. Progress runs 0 to 1, e.g. 5 seconds into a span of 10 gives half of
+					// each endAt angle.
+					transform.localRotation = Quaternion.Euler (startAt) * Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.x, Vector3.right);
+					transform.localRotation *= Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.y, Vector3.up);
+					transform.localRotation *= Quaternion.AngleAxis (Mathf.Clamp (asrc.time - startTimeStamp, 0, endTimeStamp - startTimeStamp) / (endTimeStamp - startTimeStamp) * endAt.z, Vector3.forward);
 				}
 				// Stops updating once the span has elapsed, leaving the last rotation in place.
 				if (asrc.time - startTimeStamp >= endTimeStamp - startTimeStamp) {

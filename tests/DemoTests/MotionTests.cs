@@ -115,14 +115,14 @@ public class RotationTests : DemoTest
 		RotateAnglesFromTo r = g.AddComponent<RotateAnglesFromTo>();
 		r.useCameraAudioSource = true;
 		r.startAt = new Vector3(30, 0, 0);
-		r.endAt = new Vector3(0, 0, 90);
+		r.endAt = new Vector3(20, 0, 90);
 		r.startTimeStamp = 2;
 		r.endTimeStamp = 4;
 		g.SetActive(true);
 		At(3);
-		Near(new Vector3(30, 0, 45), g.transform.localRotation.eulerAngles, 0.5f);
+		Near(new Vector3(40, 0, 45), g.transform.localRotation.eulerAngles, 0.5f);
 		At(4.1f);
-		Near(new Vector3(30, 0, 90), g.transform.localRotation.eulerAngles, 0.01f);
+		Near(new Vector3(50, 0, 90), g.transform.localRotation.eulerAngles, 0.01f);
 	}
 
 	[Fact]
