@@ -32,6 +32,8 @@ public class RotateBackAndForth : MonoBehaviour {
 	public void Flash(float completeDuration, float intencity){
 		this.completeDuration = completeDuration;
 		this.intencity = intencity;
+		intencityDuration = 0f;
+		currentDuration = 0f;
 
 		startEffect = true;
 	}

@@ -137,7 +137,12 @@ public class RotationTests : DemoTest
 		Near(67.5f, Y(g.transform), 5);
 		Player.Run(1);
 		Near(22.5f, Y(g.transform), 5);
-		Player.Run(2);
+		r.Flash(3, 1);
+		Player.Run(0.25f);
+		Near(22.5f, Y(g.transform), 5);
+		Player.Run(2.5f);
+		Assert.NotNull(g.GetComponent<RotateBackAndForth>());
+		Player.Run(0.5f);
 		Assert.Null(g.GetComponent<RotateBackAndForth>());
 	}
 
