@@ -90,7 +90,7 @@ public class FCK_FONT : MonoBehaviour
 				// and earlier instances are left behind unparented.
 				for( int s = 0; s < charPrefs.Length; s++ )
 				{
-					if( charPrefs[s].name.ToLower().Contains( text[c] ) )
+					if( charPrefs[s].name.ToLower().Contains( char.ToLower( text[c] ) ) )
 					{
 						setInstance = Instantiate( charPrefs[s].gameObject );
 					}

@@ -73,9 +73,8 @@ public class Skull : MonoBehaviour {
             s.transform.localPosition = new Vector3(0, 0, 10f);
             s.transform.localScale = new Vector3(startSize, startSize, s.transform.localScale.z);
             s.transform.LookAt(Camera.main.transform,Vector3.up);
-            // The prefab's original x rotation is kept. The y and z values here are raw quaternion
-            // components, not angles.
-            s.transform.rotation=Quaternion.Euler(rot.x,s.transform.rotation.y,s.transform.rotation.z);
+            // The prefab's original x rotation is kept, with the y and z angles that LookAt gave.
+            s.transform.rotation=Quaternion.Euler(rot.x,s.transform.rotation.eulerAngles.y,s.transform.rotation.eulerAngles.z);
             skulls.Add(s);
         }
 

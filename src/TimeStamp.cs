@@ -20,6 +20,8 @@ public class TimeStamp : MonoBehaviour
 
     string FormatTime(float time)
     {
+        // Rounded to hundredths first, as F2 rounds, so 5.996 shows as 06:00 and not as 05:00.
+        time = (int)(time * 100 + 0.5f) / 100f;
         int intTime = (int)time;
         int minutes = intTime / 60;
         int seconds = intTime % 60;
