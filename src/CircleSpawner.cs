@@ -132,7 +132,7 @@ public class CircleSpawner : MonoBehaviour
 			else if (direction == Vector3.left || direction == Vector3.right)
 				pos = new Vector3(startP.x, y ,x);
 			
-			GameObject g = (GameObject)Instantiate(symbols[i], pos, Quaternion.identity); 
+			GameObject g = Instantiate(symbols[i], pos, Quaternion.identity); 
 			if(lookAtCenter)
 				g.transform.LookAt(this.transform,direction);
 			// Setting transform.parent keeps the world position, so pos is used as world space.
@@ -171,7 +171,7 @@ public class CircleSpawner : MonoBehaviour
 			vec.y += y;
 			maxObjectLimit--;
 
-			GameObject g =  ((GameObject)Instantiate(prefabs[prefabSpawnIndex], vec, Quaternion.identity)); 
+			GameObject g = Instantiate(prefabs[prefabSpawnIndex], vec, Quaternion.identity); 
 			g.SetActive(false);
 			allObjects.Add(g);
 			g.transform.parent = this.transform;

@@ -32,7 +32,7 @@ public class ColorFlasher : MonoBehaviour
 		this.effectMaterial = effectMaterial;
 		// The effect runs on a copy so the source material is not recoloured, and all renderers
 		// share that one copy so they flash together.
-		_material_INSTANCED = GameObject.Instantiate(effectMaterial) as Material; 
+		_material_INSTANCED = GameObject.Instantiate(effectMaterial); 
 		if (solveFlickering)
 			_material_INSTANCED.enableInstancing = false;
 		for (int i = 0; i < renderers.Length; i++)
@@ -72,7 +72,7 @@ public class ColorFlasher : MonoBehaviour
 	private void Init()
 	{
 		if (effectMaterial == null)
-			effectMaterial = gameObject.GetComponentInChildren<Renderer> ().material;;
+			effectMaterial = gameObject.GetComponentInChildren<Renderer> ().material;
 		Flash (gameObject.GetComponentsInChildren<Renderer> (), this.colors, completeDuration, intencity,effectMaterial);
 	}
 

@@ -119,7 +119,7 @@ public class Flower : MonoBehaviour
 			GameObject newPart = Instantiate( stem );
 			if( transform.childCount != 0 )
 			{
-				newPart.transform.parent = transform.GetChild( 0 );;
+				newPart.transform.parent = transform.GetChild( 0 );
 			}
 			else
 			{

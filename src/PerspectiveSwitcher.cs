@@ -33,7 +33,7 @@ public class PerspectiveSwitcher : MonoBehaviour
 
 		// The orthographic half-width scales with the screen aspect, for example 50 * 16/9 ≈ 88.9
 		// units.
-		aspect = (float)Screen.width / (float)Screen.height;
+		aspect = (float)Screen.width / Screen.height;
 		ortho = Matrix4x4.Ortho( -orthographicSize  * aspect, orthographicSize  * aspect, -orthographicSize,  orthographicSize, near, far );
 		perspective = Matrix4x4.Perspective( fov, aspect, near, far );
 		m_camera = GetComponent<Camera>();
