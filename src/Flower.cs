@@ -346,8 +346,6 @@ public class Flower : MonoBehaviour
 		// that this flower has a head and segments.
 		if( HAS_CAMERA_PRIO == this )
 		{	
-			Vector3 newCameraPosition = parts[parts.Count - 1].transform.position;
-			
 			Vector3 newPosition = targetCamera.transform.parent.parent.position;
 			Vector3 newScale = targetCamera.transform.parent.parent.localScale;
 			Quaternion newRotation = targetCamera.transform.parent.parent.rotation;

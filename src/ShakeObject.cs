@@ -63,8 +63,6 @@ public class ShakeObject : MonoBehaviour {
             }
              else if (currentShakeDuration< shakeDuration){
                  // Shake between start and end
-                 float t = currentShakeDuration / shakeDuration;
-
                  transform.localScale = originalPos + Random.insideUnitSphere * (shakeAmount);
                  currentShakeDuration += Time.deltaTime;
              }

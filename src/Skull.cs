@@ -57,8 +57,6 @@ public class Skull : MonoBehaviour {
             if (useColorFlasher) {
                 ColorFlasher cf = s.AddComponent<ColorFlasher>();
                 cf.colors=new Color[2];
-                Color c1=color1;
-                Color c2=color2;
                 cf.colors[0]=color1;
                 cf.colors[1]=color2;
                 cf.intencity=cfIntensity;
