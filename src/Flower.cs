@@ -61,10 +61,10 @@ public class Flower : MonoBehaviour
 
 		if( isTheFirstHeadOfAllHeads )
 		{
-			SceneStartTime temp1 = transform.root.gameObject.GetComponent<SceneStartTime>();
-			if( temp1 != null )
+			SceneStartTime sst = transform.root.gameObject.GetComponent<SceneStartTime>();
+			if( sst != null )
 			{
-				startTimeStamp += temp1.sceneStartTime;
+				startTimeStamp += sst.sceneStartTime;
 			}
 			targetCamera.orthographic = false;
 		}
@@ -155,19 +155,19 @@ public class Flower : MonoBehaviour
 				
 				FLOWER_COUNT++;
 				
-				int lelr = Random.Range( 0, 4 );
+				int tiltDirection = Random.Range( 0, 4 );
 
 				Vector3 eulerAxis = Vector3.zero;
 
-				if( lelr == 0 )
+				if( tiltDirection == 0 )
 				{
 					eulerAxis.x = 50f;
 				}
-				else if( lelr == 1 )
+				else if( tiltDirection == 1 )
 				{
 					eulerAxis.x = -50f;
 				}
-				else if( lelr == 2 )
+				else if( tiltDirection == 2 )
 				{
 					eulerAxis.z = 50f;
 				}
@@ -240,7 +240,7 @@ public class Flower : MonoBehaviour
 
 				parts.Add( newPart );
 
-				bool ok = false;
+				bool tooLarge = false;
 				if( straightStartPieces <= 0 )
 				{
 					float randomScale = Random.Range( 0.81f, 1.2f );
@@ -256,17 +256,17 @@ public class Flower : MonoBehaviour
 				// accumulated size.
 				newPart.transform.parent = transform;
 
-				bool butOk = newPart.transform.localScale.x <= 0.5f;
-				ok = newPart.transform.localScale.x >= 3f;
+				bool tooSmall = newPart.transform.localScale.x <= 0.5f;
+				tooLarge = newPart.transform.localScale.x >= 3f;
 
 				// Scales at or below 0.5 or at or above 3 fall back to the previous segment's
 				// scale, keeping growth within that range.
-				if( butOk && newPart.transform.localScale.x <= 1f )
+				if( tooSmall && newPart.transform.localScale.x <= 1f )
 				{
 					newPart.transform.localScale = parts[parts.Count-2].transform.localScale;
 				}
 				
-				if( ok && newPart.transform.localScale.x >= 1f )
+				if( tooLarge && newPart.transform.localScale.x >= 1f )
 				{
 					newPart.transform.localScale = parts[parts.Count-2].transform.localScale;
 				}
@@ -346,14 +346,14 @@ public class Flower : MonoBehaviour
 		// that this flower has a head and segments.
 		if( HAS_CAMERA_PRIO == this )
 		{	
-			Vector3 newPosition = targetCamera.transform.parent.parent.position;
-			Vector3 newScale = targetCamera.transform.parent.parent.localScale;
-			Quaternion newRotation = targetCamera.transform.parent.parent.rotation;
+			Vector3 rigPosition = targetCamera.transform.parent.parent.position;
+			Vector3 rigScale = targetCamera.transform.parent.parent.localScale;
+			Quaternion rigRotation = targetCamera.transform.parent.parent.rotation;
 			
-			targetCamera.transform.parent.parent.position = Vector3.Lerp( newPosition, thehead.position, Time.smoothDeltaTime * 2f );
+			targetCamera.transform.parent.parent.position = Vector3.Lerp( rigPosition, thehead.position, Time.smoothDeltaTime * 2f );
 			
-			targetCamera.transform.parent.parent.rotation = Quaternion.Slerp( newRotation, thehead.rotation, Time.smoothDeltaTime * 1f );
-			targetCamera.transform.parent.parent.localScale = Vector3.Lerp( newScale, thehead.localScale, Time.smoothDeltaTime * 1f );
+			targetCamera.transform.parent.parent.rotation = Quaternion.Slerp( rigRotation, thehead.rotation, Time.smoothDeltaTime * 1f );
+			targetCamera.transform.parent.parent.localScale = Vector3.Lerp( rigScale, thehead.localScale, Time.smoothDeltaTime * 1f );
 			
 			if( followSpeed < 10f )
 				followSpeed += Time.deltaTime * 0.1f;

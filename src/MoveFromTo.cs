@@ -57,11 +57,11 @@ public class MoveFromTo : MonoBehaviour
 
 			// Time stamps are relative to the scene, so the scene's start time on the root is
 			// added to both.
-			SceneStartTime temp1 = transform.root.gameObject.GetComponent<SceneStartTime>();
-			if( temp1 != null )
+			SceneStartTime sst = transform.root.gameObject.GetComponent<SceneStartTime>();
+			if( sst != null )
 			{
-				startTimeStamp += temp1.sceneStartTime;
-				endTimeStamp += temp1.sceneStartTime;
+				startTimeStamp += sst.sceneStartTime;
+				endTimeStamp += sst.sceneStartTime;
 			}
 		}
     }
