@@ -4,11 +4,11 @@ public class EmitFromAnimatedMesh : MonoBehaviour
 {
     ParticleSystem particles;
     SkinnedMeshRenderer _skinnedMeshRenderer;
-    Mesh m;
+    Mesh bakedMesh;
 
     void Start()
     {
-        m = new Mesh();
+        bakedMesh = new Mesh();
         _skinnedMeshRenderer = gameObject.GetComponentInParent<SkinnedMeshRenderer>();
         particles = gameObject.GetComponent<ParticleSystem>();
     }
@@ -16,9 +16,9 @@ public class EmitFromAnimatedMesh : MonoBehaviour
     void LateUpdate()
     {
         // Baking each frame lets particles spawn on the mesh's current animated pose.
-        _skinnedMeshRenderer.BakeMesh(m);
+        _skinnedMeshRenderer.BakeMesh(bakedMesh);
 
-        ParticleSystem.ShapeModule a = particles.shape;
-        a.mesh = m;
+        ParticleSystem.ShapeModule shape = particles.shape;
+        shape.mesh = bakedMesh;
     }
 }

@@ -35,14 +35,14 @@ public class GPTFractal : MonoBehaviour
         for (int i = 2; i < 600; i++)
         {
             //Get a random vector, and then a random magnitude, which is scaled by 1/sqrt(2) to be inside the sphere.
-            Vector3 RandomToFour = Random.onUnitSphere;
-            directions[i] = RandomToFour;
+            Vector3 randomPoint = Random.onUnitSphere;
+            directions[i] = randomPoint;
             // Raising a uniform value to power pushes most points toward the centre; with power 3,
             // a 0.5 draw gives 0.125 before dividing by sqrt 2.
-            RandomToFour *= Mathf.Pow(Random.value, power) / sqrt2;
+            randomPoint *= Mathf.Pow(Random.value, power) / sqrt2;
 
             //Set a random position for the vertex
-            vertices[i] = RandomToFour;
+            vertices[i] = randomPoint;
         }
 
         // Each pass writes four or six indices at position i*2, fanning triangles from vertex 0

@@ -20,13 +20,13 @@ public class MultiRun : MonoBehaviour
 
 			int change = Random.Range( 0, 2 );
 
-			float colorDiff = Random.Range( 0.8f, 1.2f );
-			float colorDiff2 = Random.Range( 0.9f, 1.1f );
+			float widthFactor = Random.Range( 0.8f, 1.2f );
+			float heightFactor = Random.Range( 0.9f, 1.1f );
 
 			// X and Z share one factor so footprints stay uniform, while height varies separately
 			// within 0.9 to 1.1.
-			scale.x = scale.z = scale.x * colorDiff;
-			scale.y = scale.y * colorDiff2;
+			scale.x = scale.z = scale.x * widthFactor;
+			scale.y = scale.y * heightFactor;
 			
 			anim.transform.localScale = scale;
 		}
