@@ -16,7 +16,7 @@ public class RotateBackAndForth : MonoBehaviour {
 	public float intencity = 0.05f;
 	float intencityDuration = 0f;
 	float currentDuration = 0f;
-	int colorMod = 0;
+	int passCount = 0;
 	public bool onDemoStart = false;
 	bool startEffect = false;
 
@@ -72,7 +72,7 @@ public class RotateBackAndForth : MonoBehaviour {
 				startAtTimeStamp = false;
 				// Flips the parity, so the first swing after a timestamp start runs from startAt
 				// to endAt.
-				colorMod++;
+				passCount++;
 			}
 		}
 		if (stopAtTimeStamp) {
@@ -89,18 +89,18 @@ public class RotateBackAndForth : MonoBehaviour {
 				return;
 			}
 
-			// At the end of each pass, the timer resets and colorMod parity reverses the
+			// At the end of each pass, the timer resets and passCount parity reverses the
 			// direction.
 			if (intencityDuration > intencity) {
 
 				intencityDuration = 0f;
-				colorMod++;
+				passCount++;
 
 			}
 			// Blend runs 0 to 1 within a pass, e.g. 0.025 of a 0.05 pass gives 0.5.
 			float blendProcent = intencityDuration / intencity;
 
-			if (colorMod % 2 == 1) {
+			if (passCount % 2 == 1) {
 				transform.localRotation = Quaternion.Slerp (Quaternion.Euler (startAt), Quaternion.Euler (endAt), blendProcent);
 			} else {
 				transform.localRotation = Quaternion.Slerp (Quaternion.Euler (endAt), Quaternion.Euler (startAt), blendProcent);

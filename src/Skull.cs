@@ -18,7 +18,7 @@ public class Skull : MonoBehaviour {
     public Material spawnedSkullMaterial;
     public float cfIntensity = 0.1f;
     List<GameObject> skulls;
-    bool len;
+    bool spawnThisCall;
     public bool startAtTimeStamp;
     AudioSource asrc;
     public bool useColorFlasher;
@@ -30,10 +30,10 @@ public class Skull : MonoBehaviour {
     }
     void SpawnSkull()
     {
-        // len flips on every call, so only every second call spawns a skull. This also means
-        // nm.color below is always color1.
-        len = !len;
-        if (len)
+        // spawnThisCall flips on every call, so only every second call spawns a skull. This also
+        // means nm.color below is always color1.
+        spawnThisCall = !spawnThisCall;
+        if (spawnThisCall)
         {
             GameObject s = GameObject.Instantiate(skull);
             //remove any color flashers from child
@@ -46,7 +46,7 @@ public class Skull : MonoBehaviour {
             }
             //set color
             Material nm = Material.Instantiate(spawnedSkullMaterial);
-            nm.color = len ? color1 : color2;
+            nm.color = spawnThisCall ? color1 : color2;
             Renderer[] rl = s.GetComponentsInChildren<Renderer>();
             foreach(Renderer r in rl)
             {
@@ -80,8 +80,8 @@ public class Skull : MonoBehaviour {
     // Update is called once per frame
     void VortexLogic()
     {
-        // Together with the len toggle, a new skull actually appears about every 2*intencity
-        // seconds.
+        // Together with the spawnThisCall toggle, a new skull actually appears about every
+        // 2*intencity seconds.
         if (currenttime >= intencity)
         {
             currenttime = 0;

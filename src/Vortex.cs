@@ -10,7 +10,7 @@ public class Vortex : MonoBehaviour
     private List<GameObject> segments;
     public int maxSegments = 40;
     public Material spawnedSkullMaterial;
-    private bool len;
+    private bool nextIsRed;
     void Start()
     {
         segments = new List<GameObject>();
@@ -27,10 +27,10 @@ public class Vortex : MonoBehaviour
             Destroy(f);
         }
         // Each skull gets its own copy of the material so that its colour can be set separately.
-        // The colours alternate: the first skull is black because len starts false.
+        // The colours alternate: the first skull is black because nextIsRed starts false.
         Material newMaterial = GameObject.Instantiate(this.spawnedSkullMaterial);
-        newMaterial.color = len? Color.red :  Color.black;
-        len = !len;
+        newMaterial.color = nextIsRed? Color.red :  Color.black;
+        nextIsRed = !nextIsRed;
         Renderer[] rends = t.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends)
         {
