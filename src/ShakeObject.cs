@@ -8,10 +8,9 @@ public class ShakeObject : MonoBehaviour {
 
      
      /// <summary>
-     /// Despite its name this holds the starting local scale, since the shake jitters scale rather
-     /// than position.
+     /// The starting local scale, since the shake jitters scale rather than position.
      /// </summary>
-     Vector3          originalPos;
+     Vector3          originalScale;
      public bool shake;
      float currentShakeStartDuration;
      float           currentShakeDuration;
@@ -28,7 +27,7 @@ public class ShakeObject : MonoBehaviour {
      
      void Start()
      {
-         originalPos     = transform.localScale;
+         originalScale     = transform.localScale;
      }
 
      public void ShakeToggle(){
@@ -58,12 +57,12 @@ public class ShakeObject : MonoBehaviour {
                 // Shocking start
                 float t = currentShakeStartDuration / shakeStartDuration;
                 // t runs from 0 to 1, so the jitter grows from nothing to full strength.
-                transform.localScale = originalPos + Random.insideUnitSphere * (shakeAmount * t);
+                transform.localScale = originalScale + Random.insideUnitSphere * (shakeAmount * t);
                 currentShakeStartDuration += Time.deltaTime;
             }
              else if (currentShakeDuration< shakeDuration){
                  // Shake between start and end
-                 transform.localScale = originalPos + Random.insideUnitSphere * (shakeAmount);
+                 transform.localScale = originalScale + Random.insideUnitSphere * (shakeAmount);
                  currentShakeDuration += Time.deltaTime;
              }
 
@@ -71,13 +70,13 @@ public class ShakeObject : MonoBehaviour {
              {
                 // Shocking end
                 float t = 1.0f - currentShakeEndDuration / shakeEndDuration;
-                transform.localScale = originalPos + Random.insideUnitSphere * (shakeAmount * t);
+                transform.localScale = originalScale + Random.insideUnitSphere * (shakeAmount * t);
                 currentShakeEndDuration += Time.deltaTime;
             }
 
              else {
                  shake=false;
-                 transform.localScale = originalPos;
+                 transform.localScale = originalScale;
                  currentShakeStartDuration=currentShakeDuration=currentShakeEndDuration=0;
              }
          }
@@ -86,7 +85,7 @@ public class ShakeObject : MonoBehaviour {
          // back and the timers are reset.
          if (!shake && lastShakeState){
                  shake=false;
-                 transform.localScale = originalPos;
+                 transform.localScale = originalScale;
                  currentShakeStartDuration=currentShakeDuration=currentShakeEndDuration=0;
          }
 
